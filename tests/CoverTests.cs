@@ -118,13 +118,15 @@ public class CoverTests : GameTest
     SpriteRenderer page = Find("popupParentNotes").transform.Find("content").GetComponent<SpriteRenderer>();
     Assert.Equal("Parent Notes/text-01-en", page.sprite.name);
     Assert.Null(Find("prev"));
-    Do("tap next", "tap next");
+    Do("tap next");
+    Assert.Equal("Parent Notes/text-02-en", page.sprite.name);
+    Assert.NotNull(Find("prev"));
+    Do("tap next");
     Assert.Equal("Parent Notes/text-03-en", page.sprite.name);
     Assert.Null(Find("next"));
     Do("tap prev");
     Assert.Equal("Parent Notes/text-02-en", page.sprite.name);
     Assert.NotNull(Find("next"));
-    Assert.NotNull(Find("prev"));
   }
 
   [Fact]
