@@ -3,6 +3,7 @@
 // the inspector would, to be played by name.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -84,7 +85,7 @@ public class iTween : MonoBehaviour
     return new[] { gameObject }.Concat(Descendants(gameObject)).SelectMany(g => g.GetComponents<SpriteRenderer>()).ToArray();
   }
 
-  static System.Collections.Generic.IEnumerable<GameObject> Descendants(GameObject g)
+  static IEnumerable<GameObject> Descendants(GameObject g)
   {
     return g.transform.children.SelectMany(t => new[] { t.gameObject }.Concat(Descendants(t.gameObject)));
   }
