@@ -53,12 +53,10 @@ public class SceneManager : MonoBehaviour
 
   /// <summary>
   /// Plays every "exitBegin" tween on the current scene object, then enables the collider until
-  /// EnableEvents is called.
+  /// EnableEvents is called, then loads the named level.
   /// </summary>
   public void ChangeScene(string name)
   { 
-    Application.LoadLevel(name);
-
     iTweenEvent[] iTweenEvents = current.GetComponents<iTweenEvent>();
     foreach (iTweenEvent i in iTweenEvents)
     {
@@ -69,6 +67,8 @@ public class SceneManager : MonoBehaviour
     }
 
     StopEvents();
+
+    Application.LoadLevel(name);
   }
 
   public void StopEvents()
