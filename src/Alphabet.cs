@@ -62,8 +62,8 @@ public class Alphabet : MonoBehaviour
 
                         
                         SpriteRenderer sr = caption.GetComponent("SpriteRenderer") as SpriteRenderer;
-                        // Draws the dragged letter above the others. Line 463 restores the normal
-                        // layer on release.
+                        // Draws the dragged letter above the others. The release restores the normal
+                        // layer.
                         sr.sortingLayerName = "activeAlphabet";
 
                         SoundManager.PlaySFX("sfx-muncul-pop");
@@ -171,7 +171,7 @@ public class Alphabet : MonoBehaviour
                     iTween.MoveTo(this.gameObject,iTween.Hash(
                         "x", initPosition.x,
                         "y", initPosition.y,
-                        "time", (0.35f),
+                        "time", 0.35f,
                         "oncompletetarget", this.gameObject,
                         "oncomplete", "DragBackEnd"));
 				}
