@@ -70,9 +70,9 @@ public class HikeBannerBoci : MonoBehaviour
 				{
 					content.SetActive(true);
 
-					int maximumLine;
-					int wrapLength;
-					string wrappedText = StringUtil.WrapText("[ADS] " + HikeManager.instance.getAdsTitle(), 35, out maximumLine, out wrapLength);
+					int maxNumChars;
+					int numLines;
+					string wrappedText = StringUtil.WrapText("[ADS] " + HikeManager.instance.getAdsTitle(), 35, out maxNumChars, out numLines);
 
 
 					text.text = wrappedText;

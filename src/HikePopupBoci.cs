@@ -70,10 +70,10 @@ public class HikePopupBoci : MonoBehaviour
 				{
 					content.SetActive(true);
 
-					int maximumLine;
-					int wrapLength;
+					int maxNumChars;
+					int numLines;
 					// Wraps at 27 characters, narrower than the banner's 35.
-					string wrappedText = StringUtil.WrapText("[ADS] " + HikeManager.instance.getAdsTitle(), 27, out maximumLine, out wrapLength);
+					string wrappedText = StringUtil.WrapText("[ADS] " + HikeManager.instance.getAdsTitle(), 27, out maxNumChars, out numLines);
 
 					
 					text.text = wrappedText;
