@@ -158,7 +158,7 @@ public class SceneGame : MonoBehaviour {
 					if (popup.isShown == false)
 					{
 						SoundManager.StopSFX();
-						AudioSource sfx = SoundManager.PlaySFX(SoundManager.LoadFromGroup("win-" + Globals.instance.language.ToString()));
+						SoundManager.PlaySFX(SoundManager.LoadFromGroup("win-" + Globals.instance.language.ToString()));
 						StartCoroutine(PlaySFXWin(1));
 
 						popup.SetContent(popupCongrats);
