@@ -20,13 +20,11 @@ public class ScreenResolutionManager : MonoBehaviour
   void Start() 
   {
     // Landscape only, rotating between the two landscape sides.
-    bool auto = true;
-    Screen.autorotateToLandscapeRight = auto;
-    Screen.autorotateToLandscapeLeft = auto;
+    Screen.autorotateToLandscapeRight = true;
+    Screen.autorotateToLandscapeLeft = true;
 
-    auto = false;
-    Screen.autorotateToPortraitUpsideDown = auto;
-    Screen.autorotateToPortrait = auto;    
+    Screen.autorotateToPortraitUpsideDown = false;
+    Screen.autorotateToPortrait = false;    
     Screen.orientation = ScreenOrientation.AutoRotation;
 
     ComputeResolution();    
@@ -66,16 +64,14 @@ public class ScreenResolutionManager : MonoBehaviour
   {
     Camera cam = Camera.main;    
 
-    float result = cam.aspect * cam.orthographicSize;
-    return result;
+    return cam.aspect * cam.orthographicSize;
   }
 
   public static float GetScreenBoundVertical()
   {
     Camera cam = Camera.main;
     
-    float result = cam.orthographicSize;
-    return result;
+    return cam.orthographicSize;
   }
 
   public static ScreenResolutionManager instance
