@@ -7,7 +7,7 @@ public class AdsManager : MonoBehaviour
 	public static string BANNER_ID = "ca-app-pub-0000000000000000/0000000000";
 
 	InterstitialAd interstitialAd;
-	public static string INSTERSTITIAL_ID = "ca-app-pub-0000000000000000/0000000000";
+	public static string INTERSTITIAL_ID = "ca-app-pub-0000000000000000/0000000000";
 
 	private static AdsManager _instance;
 	/// <summary>
@@ -36,7 +36,7 @@ public class AdsManager : MonoBehaviour
 		// The banner loads hidden and only appears through ShowBanner.
 		bannerView.Hide();
 
-        interstitialAd = new InterstitialAd(INSTERSTITIAL_ID);
+        interstitialAd = new InterstitialAd(INTERSTITIAL_ID);
         interstitialAd.AdClosing += InterstitialAdClosing;
         request = new AdRequest.Builder().Build();
         interstitialAd.LoadAd(request);
@@ -93,7 +93,7 @@ public class AdsManager : MonoBehaviour
         if (interstitialAd != null)
         {
             interstitialAd.Destroy();
-            interstitialAd = new InterstitialAd(INSTERSTITIAL_ID);
+            interstitialAd = new InterstitialAd(INTERSTITIAL_ID);
             interstitialAd.AdClosing += InterstitialAdClosing;
 
             AdRequest request = new AdRequest.Builder().Build();
