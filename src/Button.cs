@@ -14,7 +14,7 @@ public class Button : MonoBehaviour
 {
 	public Sprite hovered;
 
-	private Sprite active;
+	private Sprite normal;
 	private SpriteRenderer renderer;
 	
 	public event TapEvent OnTapEvent;
@@ -40,7 +40,7 @@ public class Button : MonoBehaviour
 		renderer = GetComponent<SpriteRenderer>();
 		// The starting sprite is kept here so that a release can restore it after the hovered
 		// sprite was shown.
-		active = renderer.sprite;
+		normal = renderer.sprite;
 	}
 
 	void Update()
@@ -68,7 +68,7 @@ public class Button : MonoBehaviour
 	{
 		// Only restores when hovered is set, because the sprite is swapped only in that case.
 		if(hovered != null)
-			renderer.sprite = active;
+			renderer.sprite = normal;
 			
 		if(OnReleaseEvent != null)	
 			OnReleaseEvent();
